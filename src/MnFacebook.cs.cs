@@ -11,6 +11,7 @@ public class MnFacebook : Singleton<MnFacebook>
 	public	void	Login()
 	{
 		SPFacebook.OnAuthCompleteAction  += OnAuth;
+		SA_Singleton<SPFacebook>.instance.Login();
 	}
   public  void Logout()
   {

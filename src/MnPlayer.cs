@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using UnityEngine;
+using SA.Common.Models;
 
 public class MnPlayer : Singleton<MnPlayer> {
 
@@ -98,6 +99,9 @@ public class PlayerSave : ISerializable {
 	public string layout = "left";
 	public string quality = "medium";
 
+	public PlayerSave() {
+	}
+
 	public PlayerSave(SerializationInfo info, StreamingContext context) {
 		GetValue.MyGetString(info, ref pName, "pName");
 		GetValue.MyGetInt(info, ref money, "money");
@@ -177,6 +181,9 @@ public class Profile : ISerializable {
 	public Sprite pPicS;
 	public Texture2D pPic;
 	byte[] pPicB;
+
+	public Profile() {
+	}
 
 	public Profile(SerializationInfo info, StreamingContext context) {
 		GetValue.MyGetBool(info, ref fbLog, "fbLog");

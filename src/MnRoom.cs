@@ -78,7 +78,7 @@ public class MnRoom : Singleton<MnRoom> {
 
 	public void GameFound() {
 		if (roomID != 0) {
-			if (Singleton<MnPlayer>.ins.playerSave.premium >= premiumLevel) {
+			if (Singleton<MnPlayer>.ins.playerSave.premium >= premiumLevel && Singleton<MnPlayer>.ins.playerSave.fRace > 0) {
 				Singleton<MnPlayer>.ins.playerSave.fRace -= 1;
 				Singleton<MnPlayer>.ins.Save();
 				Singleton<MnDebug>.ins.Log("FreeEnter: " + Singleton<MnPlayer>.ins.playerSave.fRace.ToString());

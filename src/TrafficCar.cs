@@ -129,6 +129,6 @@ public class TrafficCar : MonoBehaviour
 	{
 		bool boolValue = (bool)value;
 		enabled =! boolValue;
-		rigidbody.isKinematic = boolValue;
+		rigid.isKinematic = boolValue;
 	}
 }

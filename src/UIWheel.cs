@@ -1,4 +1,5 @@
 using UnityEngine;
+using CallEventTrigger = UnityEngine.EventSystems.SingleTrigger;
 
 public class UIWheel : MonoBehaviour {
 	public Transform pivot;

@@ -1,0 +1,7 @@
+/// <summary>
+/// Index into AudioSources.customAudio.
+/// </summary>
+public enum AudioTypes
+{
+	Engine
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// MnRoom.raceMode of the single race.
+/// </summary>
+public static class RaceMode
+{
+	public const int SoloCompetion = 0;
+}
