@@ -1,4 +1,4 @@
-// Stand-in for Ultimate Mobile's ad manager: an interstitial that loads at once and closes on the frame after it is shown.
+// Stand-in for Ultimate Mobile's ad manager: an interstitial that loads on the next frame and closes on the frame after it is shown.
 using System;
 using UnityEngine;
 
@@ -14,8 +14,11 @@ public static class UM_AdManager
 
 	public static void LoadInterstitialAd()
 	{
-		loaded = true;
-		OnInterstitialLoaded?.Invoke();
+		Engine.Later(() =>
+		{
+			loaded = true;
+			OnInterstitialLoaded?.Invoke();
+		});
 	}
 
 	public static void ShowInterstitialAd()
@@ -31,7 +34,7 @@ public static class UM_AdManager
 
 	public static void StartInterstitialAd()
 	{
-		LoadInterstitialAd();
+		loaded = true;
 		ShowInterstitialAd();
 	}
 }

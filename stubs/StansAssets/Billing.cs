@@ -1,7 +1,8 @@
-// Stand-in for Ultimate Mobile's in-app billing: connects, and answers every purchase unpaid unless a test marks the product paid.
+// Stand-in for Ultimate Mobile's in-app billing: connects, and answers every purchase (a frame later) unpaid unless a test marks the product paid.
 using System;
 using System.Collections.Generic;
 using SA.Common.Models;
+using UnityEngine;
 
 public class UM_BaseResult
 {
@@ -47,10 +48,11 @@ public class UM_InAppPurchaseManager : SA_Singleton<UM_InAppPurchaseManager>
 
 	public void Purchase(string productId)
 	{
-		OnPurchaseFlowFinishedAction?.Invoke(new UM_PurchaseResult { isSuccess = paid.Contains(productId), product = GetProductById(productId) });
+		UM_PurchaseResult result = new UM_PurchaseResult { isSuccess = paid.Contains(productId), product = GetProductById(productId) };
+		Engine.Later(() => OnPurchaseFlowFinishedAction?.Invoke(result));
 	}
 
-	public void RestorePurchases() { OnPurchasesRestoreFinishedAction?.Invoke(new UM_BaseResult { IsSucceeded = true }); }
+	public void RestorePurchases() { Engine.Later(() => OnPurchasesRestoreFinishedAction?.Invoke(new UM_BaseResult { IsSucceeded = true })); }
 
 	public bool IsProductPurchased(string productId) { return paid.Contains(productId); }
 }
