@@ -78,6 +78,7 @@ public static class Program
 		Engine.Run(1);
 		Show("Back to the menu");
 
+		Engine.Quit();
 		Console.WriteLine("errors logged: " + Engine.errors);
 		return Engine.errors == 0 ? 0 : 1;
 	}

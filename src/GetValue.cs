@@ -5,49 +5,37 @@ using System.Runtime.Serialization;
 /// </summary>
 public static class GetValue
 {
-	static bool Has(SerializationInfo info, string name)
-	{
-		foreach(SerializationEntry entry in info)
-		{
-			if(entry.Name == name)
-				return true;
-		}
-		return false;
-	}
-
 	public static void MyGetString(this SerializationInfo info, ref string field, string name)
 	{
-		if(Has(info, name))
-			field = info.GetString(name);
+		MyGetObject(info, ref field, name);
 	}
 
 	public static void MyGetInt(this SerializationInfo info, ref int field, string name)
 	{
-		if(Has(info, name))
-			field = info.GetInt32(name);
+		MyGetObject(info, ref field, name);
 	}
 
 	public static void MyGetLong(this SerializationInfo info, ref long field, string name)
 	{
-		if(Has(info, name))
-			field = info.GetInt64(name);
+		MyGetObject(info, ref field, name);
 	}
 
 	public static void MyGetBool(this SerializationInfo info, ref bool field, string name)
 	{
-		if(Has(info, name))
-			field = info.GetBoolean(name);
+		MyGetObject(info, ref field, name);
 	}
 
 	public static void MyGetByte(this SerializationInfo info, ref byte field, string name)
 	{
-		if(Has(info, name))
-			field = info.GetByte(name);
+		MyGetObject(info, ref field, name);
 	}
 
 	public static void MyGetObject<T>(this SerializationInfo info, ref T field, string name)
 	{
-		if(Has(info, name))
-			field = (T)info.GetValue(name, typeof(T));
+		foreach(SerializationEntry entry in info)
+		{
+			if(entry.Name == name)
+				field = (T)info.GetValue(name, typeof(T));
+		}
 	}
 }

@@ -1,19 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Singleton on a Photon behaviour, for managers that use their photonView.
+/// Singleton on a Photon behaviour, for managers that use their photonView; ins is Singleton's.
 /// </summary>
 public class SingletonP<T> : Photon.MonoBehaviour where T : MonoBehaviour
 {
-	static T instance;
-
 	public static T ins
 	{
 		get
 		{
-			if(instance == null)
-				instance = FindObjectOfType<T>();
-			return instance;
+			return Singleton<T>.ins;
 		}
 	}
 

@@ -44,7 +44,6 @@ public class EventDelegate
 		list.Clear();
 		list.Add(new EventDelegate(callback));
 	}
-	public static void Add(List<EventDelegate> list, Callback callback) { list.Add(new EventDelegate(callback)); }
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null)

@@ -57,7 +57,6 @@ public class PhotonStream
 {
 	internal Queue<object> values = new Queue<object>();
 	public bool isWriting { get { return false; } }
-	public bool isReading { get { return true; } }
 	public void Serialize(ref float value) { value = (float)values.Dequeue(); }
 	public void Serialize(ref Vector3 value) { value = (Vector3)values.Dequeue(); }
 }

@@ -39,12 +39,6 @@ public class UM_GameServiceManager : SA_Singleton<UM_GameServiceManager>
 		OnPlayerConnected?.Invoke();
 	}
 
-	public void Disconnect()
-	{
-		ConnectionSate = UM_ConnectionState.DISCONNECTED;
-		OnPlayerDisconnected?.Invoke();
-	}
-
 	/// <summary>Keeps the best score a leaderboard was sent.</summary>
 	public void SubmitScore(string leaderboardId, long score)
 	{

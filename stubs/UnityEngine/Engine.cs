@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		/// <summary>Errors and exceptions logged since the last Reset.</summary>
 		public static int errors;
-		/// <summary>Every line logged since the last Reset.</summary>
-		public static List<string> log = new List<string>();
 
 		/// <summary>A fresh engine: every object, scene and static state of the stand-ins is dropped.</summary>
 		public static void Reset()
@@ -42,7 +40,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsInitOnly && !f.IsLiteral)
 							f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); later.Clear(); doomed.Clear(); scenes.Clear(); touching.Clear(); log.Clear();
+			objects.Clear(); coroutines.Clear(); invokes.Clear(); later.Clear(); doomed.Clear(); scenes.Clear(); touching.Clear();
 			nextScene = -1; frame = 0; fixedTime = 0; errors = 0;
 			Time.timeScale = 1;
 			Time.fixedDeltaTime = 0.02f;
@@ -76,7 +74,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frame++;
-			Time.frameCount = frame;
 			foreach (Action action in later.ToArray())
 			{
 				later.Remove(action);
@@ -115,16 +112,17 @@ namespace UnityEngine
 				LoadNow();
 		}
 
+		/// <summary>The app quits: OnApplicationQuit to every active behaviour.</summary>
+		public static void Quit() { BroadcastAll("OnApplicationQuit", null, false); }
+
 		internal static void Later(Action action) { later.Add(action); }
 
 		internal static void Print(object message, int level)
 		{
-			string line = message + "";
-			log.Add(line);
 			if (level > 1)
 				errors++;
 			if (level > 0)
-				Console.Error.WriteLine((level > 1 ? "error: " : "warning: ") + line);
+				Console.Error.WriteLine((level > 1 ? "error: " : "warning: ") + message);
 		}
 
 		static void Guard(Action action)

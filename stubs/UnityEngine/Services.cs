@@ -17,7 +17,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime, unscaledDeltaTime, time, unscaledTime, timeScale = 1, fixedDeltaTime = 0.02f;
-		public static int frameCount;
 	}
 
 	public static class Application
