@@ -19,6 +19,7 @@ public class GarageTests : GameTest
 		Assert.Equal("Sport", panel.infos[0].text);
 		Assert.Equal("180 Km/h", panel.labels[0].text);
 		Assert.Equal(Vector3.zero, bike.GetComponent<Rigidbody>().velocity);
+		Assert.True(bike.GetComponentInChildren<EffectsLight>().lights[0].activeSelf);
 
 		Tap(panel.transform.GetChild(panel.transform.childCount - 2));
 		Assert.Equal(0, bike.motor);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class MenuTests : GameTest
@@ -20,6 +21,7 @@ public class MenuTests : GameTest
 		Application.LoadLevel(Scenes.MainMenuLevel);
 		Engine.Run(1);
 		Assert.Same(player, MnPlayer.ins);
+		Assert.Single(Object.FindObjectsOfType<MnClient>());
 		Assert.False(Menu.gameAdPopup.activeSelf);
 	}
 }

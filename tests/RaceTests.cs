@@ -209,6 +209,10 @@ public class BotTests : GameTest
 			Car(caster.transform.position.x, bike.position.z + 10);
 		Engine.Run(0.1f);
 		Assert.Equal(-1, bot.gas);
+
+		PlayerDriver.ins.transform.position = new Vector3(0, 0, MnRace.ins.distance);
+		Engine.Frame();
+		Assert.Equal("YOU WIN", MnScorePanel.ins.statusLabel.text);
 	}
 
 	[Fact]

@@ -244,10 +244,11 @@ namespace UnityEngine
 
 		static void Deactivate(GameObject go, bool destroying)
 		{
+			bool wasActive = !destroying || go.activeInHierarchy;
 			foreach (Component c in go.components.ToArray())
 				if (c is Behaviour b && b.awoken)
 				{
-					if (b.enabled && (go.active || destroying))
+					if (b.enabled && wasActive)
 						Call(b, "OnDisable", null, false);
 					if (destroying)
 						Call(b, "OnDestroy", null, false);
@@ -345,14 +346,13 @@ namespace UnityEngine
 
 		// --- objects ---
 
-		internal static Object Find(Type type)
+		internal static IEnumerable<Object> Find(Type type)
 		{
 			foreach (GameObject go in objects)
 				if (!go.destroyed && !go.dying && !go.isAsset && go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (type.IsInstanceOfType(c) && !c.destroyed)
-							return c;
-			return null;
+							yield return c;
 		}
 
 		internal static void Destroy(Object o)
@@ -381,7 +381,7 @@ namespace UnityEngine
 				return;
 			if (o is GameObject go)
 			{
-				if (!go.isAsset && go.activeInHierarchy)
+				if (!go.isAsset)
 					Deactivate(go, true);
 				go.transform.parent?.children.Remove(go.transform);
 				Bury(go);
