@@ -19,7 +19,7 @@ public class MnApplication : Singleton<MnApplication>
 		string[] names = QualitySettings.names;
 		for(int i=0; i<names.Length; i++)
 		{
-			if(names[i].ToLower() == quality.ToLower())
+			if(string.Equals(names[i], quality, System.StringComparison.OrdinalIgnoreCase))
 				QualitySettings.SetQualityLevel(i);
 		}
 	}

@@ -18,7 +18,7 @@ namespace Photon
 	}
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered }
+public enum PhotonTargets { All, Others, AllBuffered }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
@@ -77,7 +77,7 @@ public class PhotonView : Photon.MonoBehaviour
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
-		if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered && (target != PhotonTargets.MasterClient || PhotonNetwork.isMasterClient))
+		if (target != PhotonTargets.Others)
 			PhotonNetwork.Run(this, methodName, parameters);
 		if (!PhotonNetwork.offlineMode && PhotonNetwork.inRoom && PhotonNetwork.playerList.Length > 1)
 			PhotonNetwork.sentToFar.Add(methodName);

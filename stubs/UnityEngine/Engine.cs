@@ -91,7 +91,6 @@ namespace UnityEngine
 				Time.deltaTime = Time.fixedDeltaTime;
 				Broadcast("FixedUpdate");
 				PhysicsStep();
-				Starts();
 			}
 			Time.deltaTime = 0.02f * Time.timeScale;
 			Broadcast("Update");

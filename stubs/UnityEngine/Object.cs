@@ -24,7 +24,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object o) { Engine.Destroy(o); }
-		public static void Destroy(Object o, float delay) { Engine.Destroy(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
