@@ -174,8 +174,8 @@ public class Prefabs
 		Engine.MarkAsset(baseMotor);
 
 		missColliders = Obj("MissColliders");
-		Box(Add<MissCollider>("MissLeft", missColliders.transform, -1.5f).gameObject, 1.5f, 3, true);
-		Box(Add<MissCollider>("MissRight", missColliders.transform, 1.5f).gameObject, 1.5f, 3, true);
+		Box(Add<MissCollider>("MissLeft", missColliders.transform, -1.8f).gameObject, 1.5f, 3, true);
+		Box(Add<MissCollider>("MissRight", missColliders.transform, 1.8f).gameObject, 1.5f, 3, true);
 		Engine.MarkAsset(missColliders);
 
 		mainCam = Obj("MainCam");

@@ -21,6 +21,7 @@ public static class Program
 		Console.WriteLine("   save: money " + save.money + ", score " + save.tScore + ", premium " + save.premium + ", free races " + save.fRace);
 		if (MnRace.ins)
 			Console.WriteLine("   race: started " + MnRace.ins.isStarted + ", ended " + MnRace.ins.isEnded + ", near misses " + MnRace.ins.nearMiss
+				+ ", weather " + Array.Find(Scenes.prefabs.wheathers, w => w.fogColor.Equals(RenderSettings.fogColor))?.assetName
 				+ (PlayerDriver.ins ? ", speed " + PlayerDriver.ins.GetComponent<RacingBody>().velocity.z.ToString("F1") + ", at " + PlayerDriver.ins.transform.position : ""));
 		if (MnScorePanel.ins && MnScorePanel.ins.panel.activeSelf)
 			Console.WriteLine("   result: " + MnScorePanel.ins.statusLabel.text + ", " + MnScorePanel.ins.scoreLabel.text);
@@ -65,6 +66,13 @@ public static class Program
 		UnityEngine.Object.FindObjectOfType<MnScorePanel>().panel.GetComponentInChildren<UIEventTrigger>().gameObject.SendMessage("OnClick");
 		Engine.Run(1);
 		Show("Back to the menu");
+
+		MnRoom.ins.SetupRoom(2, 2, 100000, 0, null);
+		MnRoom.ins.TryEnterRoom();
+		Show("A room beyond the cash");
+		MnPopup.ins.okButton.gameObject.SendMessage("OnClick");
+		Engine.Run(1);
+		Show("OK closes the popup and leads back to the menu");
 
 		MnRoom.ins.SetupRoom(1, 1, 500, 0, null);
 		MnRoom.ins.TryEnterRoom();

@@ -94,9 +94,10 @@ public static class Scenes
 		popup.popUpMenu = Obj("PopUp", m);
 		popup.infoLabel = Label("Info", popup.popUpMenu.transform);
 		popup.infoLocal = popup.infoLabel.gameObject.AddComponent<UILocalize>();
-		popup.okButton = Button("Ok", popup.popUpMenu.transform, null);
-		popup.acceptButton = Button("Accept", popup.popUpMenu.transform, null);
-		popup.declineButton = Button("Decline", popup.popUpMenu.transform, null);
+		// Each button first closes the popup, then runs the delegates MnPopup gave its second trigger.
+		popup.okButton = Button("Ok", popup.popUpMenu.transform, popup.DisableAll).gameObject.AddComponent<UIEventTrigger>();
+		popup.acceptButton = Button("Accept", popup.popUpMenu.transform, popup.DisableAll).gameObject.AddComponent<UIEventTrigger>();
+		popup.declineButton = Button("Decline", popup.popUpMenu.transform, popup.DisableAll).gameObject.AddComponent<UIEventTrigger>();
 		popup.popUpMenu.SetActive(false);
 
 		managers.AddComponent<MnLoader>();
@@ -193,7 +194,12 @@ public static class Scenes
 				panel.Set((AssetBody)MnAssets.ins.dbBodies.GetByID(body));
 			});
 		}
-		Add<SingleTrigger>("OnStart").onStart.AddListener(() => bodyButtons[MnAssets.ins.assetSave.lastBody].gameObject.SendMessage("OnClick"));
+		Add<SingleTrigger>("OnStart").onStart.AddListener(() =>
+		{
+			bike.BuildAll();
+			bike.BuildMotor(MnAssets.ins.assetSave.lastBody);
+			panel.Set((AssetBody)MnAssets.ins.dbBodies.GetByID(bike.motor));
+		});
 	}
 
 	public static void Map()

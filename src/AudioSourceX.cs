@@ -24,12 +24,16 @@ public class AudioSourceX : MonoBehaviour
 			source.Stop();
 	}
 
+	/// <summary>
+	/// The slot's looping sound, playing while the slot is enabled.
+	/// </summary>
 	public void SetAudio(AssetAudio asset)
 	{
 		source.clip = asset.clip;
 		source.volume = asset.volume;
 		pitch = asset.pitch;
 		source.pitch = pitch;
+		Activate(true);
 	}
 
 	public void SetClip(AudioClip clip)

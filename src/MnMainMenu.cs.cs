@@ -268,6 +268,7 @@ public class MnMainMenu : Singleton<MnMainMenu>
     {
       Singleton<MnDebug>.ins.Log("OfferRefresh");
       Singleton<MnPlayer>.ins.playerSave.offerT    = UnbiasedTime.Instance.Now().AddHours(40).ToBinary();
+      offerT      = System.DateTime.FromBinary(Singleton<MnPlayer>.ins.playerSave.offerT);
       Singleton<MnPlayer>.ins.Save();
     }
   }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The road: its lanes, its weathers, and the traffic set in lanes ahead of the local rider and
-/// removed once far behind.
+/// removed once far behind the rearmost bike or far ahead of the frontmost.
 /// </summary>
 public class MnRoad : Singleton<MnRoad> 
 {
@@ -30,10 +30,16 @@ public class MnRoad : Singleton<MnRoad>
 			return;
 
 		float riderZ = PlayerDriver.ins.transform.position.z;
+		float rearZ = riderZ, frontZ = riderZ;
+		foreach(RacingBody body in FindObjectsOfType<RacingBody>())
+		{
+			rearZ = Mathf.Min(rearZ, body.transform.position.z);
+			frontZ = Mathf.Max(frontZ, body.transform.position.z);
+		}
 		for(int i=cars.Count-1; i>=0; i--)
 		{
 			float z = cars[i].transform.position.z;
-			if(z < riderZ - behind || z > riderZ + ahead * 2)
+			if(z < rearZ - behind || z > frontZ + ahead * 2)
 			{
 				Destroy(cars[i]);
 				cars.RemoveAt(i);

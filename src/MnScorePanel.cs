@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Ends the race and shows its result with the near misses, which are added to the score; a win
-/// in a paid room pays the pot. Its button leads back to the menu.
+/// in a paid room pays the pot. Its button shows an interstitial and leads back to the menu.
 /// </summary>
 public class MnScorePanel : Singleton<MnScorePanel> 
 {
@@ -35,6 +35,7 @@ public class MnScorePanel : Singleton<MnScorePanel>
 	public void MenuButton()
 	{
 		Singleton<MnPhoton>.ins.Disconnect();
+		Singleton<MnUltimate>.ins.ShowAd();
 		Singleton<MnLoader>.ins.LoadLevel("2_MainMenu", true);
 	}
 }

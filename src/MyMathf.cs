@@ -9,6 +9,8 @@ public static class MyMathf
 	{
 		if(angle > 180)
 			angle -= 360;
+		else if(angle < -180)
+			angle += 360;
 		return Mathf.Clamp(angle, min, max);
 	}
 

@@ -42,7 +42,10 @@ public class RacingBody : MonoBehaviour
 		Speed();
 		Gear();
 		Brake();
-		velocity.x = dir * steerSpeed;
+		// A far rider's bike keeps the sideways speed its stream sent.
+		PhotonView view = GetComponent<PhotonView>();
+		if(!view || view.isMine)
+			velocity.x = dir * steerSpeed;
 		rigid.velocity = velocity * 0.5f;
 	}
 

@@ -32,10 +32,23 @@ public class GarageTests : GameTest
 		DragRotateObject drag = Object.FindObjectOfType<DragRotateObject>();
 		drag.SendMessage("OnPress", true);
 		Engine.Run(3);
-		float y = turntable.transform.localEulerAngles.y;
-		drag.SendMessage("OnDrag", new Vector2(-400, 0));
+		float y = turntable.transform.localEulerAngles.y, turned = 0;
+		for (int i = 0; i < 250; i++)
+		{
+			if (i % 50 == 0)
+				drag.SendMessage("OnDrag", new Vector2(-300, 0));
+			Engine.Frame();
+			turned += (turntable.transform.localEulerAngles.y - y + 540) % 360 - 180;
+			y = turntable.transform.localEulerAngles.y;
+		}
+		Assert.InRange(turned, -700, -500);
+
+		MnAssets.ins.assetSave.lastBody = 7;
+		Application.LoadLevel(Scenes.GarageLevel);
 		Engine.Run(1);
-		Assert.InRange((y - turntable.transform.localEulerAngles.y + 360) % 360, 20, 180);
+		Assert.Equal(0, Object.FindObjectOfType<BuilderAll>().motor);
+		Assert.Equal("Street", Object.FindObjectOfType<PowersPanel>().infos[0].text);
+		Assert.NotNull(Object.FindObjectOfType<EffectsBody>());
 	}
 }
 
@@ -63,6 +76,7 @@ public class SoundTests : GameTest
 		Engine.Run(1);
 		Assert.False(MnSound.ins.carEffect);
 		Assert.False(Bike.GetComponentInChildren<AudioSources>().customAudio[0].enabled);
+		Assert.False(Bike.GetComponentInChildren<AudioSources>().customAudio[0].source.isPlaying);
 	}
 }
 

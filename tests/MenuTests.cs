@@ -104,6 +104,8 @@ public class PremiumTests : GameTest
 	{
 		Start();
 		Assert.InRange((DateTime.FromBinary(Save.offerT) - DateTime.Now).TotalHours, 39.9, 40);
+		Assert.True(Menu.spOffer.activeSelf);
+		Assert.StartsWith("4:59:", Menu.spOfferTimer.text);
 
 		Start(s => s.offerT = DateTime.Now.AddHours(39).ToBinary());
 		Assert.True(Menu.spOffer.activeSelf);

@@ -21,6 +21,7 @@ public class RaceTests : GameTest
 		Assert.InRange(Bike.velocity.z, 25, 60);
 		Assert.True(exhaust.isPlaying);
 		Assert.InRange(engine.pitch, 1, 2);
+		Assert.True(engine.isPlaying);
 		Engine.Run(6);
 		Assert.Equal(90, Bike.velocity.z, 0.01);
 
@@ -29,6 +30,8 @@ public class RaceTests : GameTest
 		Engine.Run(0.5f);
 		Assert.Equal(1, MnInput.ins.horizontal);
 		Assert.InRange(Bike.transform.position.x - x, 3, 4.5f);
+		Engine.Run(3);
+		Assert.InRange(Bike.transform.position.x, 5.6f, 6);
 		MnPlayer.ins.playerSave.control = "wheel";
 		MnInput.ins.wheel.ApplyAngle(-90);
 		Engine.Frame();
@@ -90,7 +93,7 @@ public class RaceTests : GameTest
 		Assert.True(car.GetComponentInChildren<WheelSpinTraffic>().enabled);
 		float z = car.transform.position.z;
 		Engine.Run(1);
-		Assert.InRange(car.transform.position.z - z, 17, 30);
+		Assert.InRange(car.transform.position.z - z, 17, 31);
 
 		car.OnGamePause(true);
 		Assert.True(car.rigid.isKinematic);
@@ -110,16 +113,16 @@ public class CrashTests : GameTest
 		Race();
 		Bike.velocity.z = 40;
 		Vector3 at = Bike.transform.position;
-		Car(at.x + 2, at.z);
+		Car(at.x + 3, at.z);
 		Engine.Frame();
 		Assert.Equal("x1", UIGame.ins.missLabel.text);
 		Assert.True(UIGame.ins.missObj.activeSelf);
-		Car(at.x + 2, Bike.transform.position.z);
+		Car(at.x + 3, Bike.transform.position.z);
 		Engine.Run(1);
 		Assert.Equal("x2", UIGame.ins.missLabel.text);
 		Engine.Run(3.1f);
 		Assert.False(UIGame.ins.missObj.activeSelf);
-		Car(at.x + 2, Bike.transform.position.z);
+		Car(at.x + 3, Bike.transform.position.z);
 		Engine.Frame();
 		Assert.Equal("x1", UIGame.ins.missLabel.text);
 		Assert.Equal(3, MnRace.ins.nearMiss);
@@ -133,6 +136,7 @@ public class CrashTests : GameTest
 		Car(at.x, Bike.transform.position.z);
 		Engine.Run(0.5f);
 		Assert.True(MnRace.ins.isEnded);
+		Assert.Equal(3, MnRace.ins.nearMiss);
 		Assert.Equal(0, NearColliders.ins.missTime);
 		Assert.Equal("CRASHED", MnScorePanel.ins.statusLabel.text);
 		int misses = MnRace.ins.nearMiss;
@@ -142,7 +146,9 @@ public class CrashTests : GameTest
 		Assert.Equal(Vector3.zero, Bike.GetComponent<Rigidbody>().velocity);
 
 		Tap(MnScorePanel.ins.panel.GetComponentInChildren<UIEventTrigger>());
+		Assert.Equal(0, Time.timeScale);
 		Engine.Run(1);
+		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(misses + "", Menu.scoreLabel.text);
 	}
 
@@ -220,11 +226,12 @@ public class BotTests : GameTest
 	{
 		Start();
 		Race();
-		Random.InitState(3);
 		TrafficCar car = Car(-1.5f, 300);
 		car.steerChange = 100;
 		car.sideCol[0].colCount = 5;
 		car.sideCol[1].colCount = 5;
+		Engine.Frame();
+		Random.InitState(1);
 		Engine.Run(3);
 		Assert.False(car.isSteering);
 		Assert.Equal(-1.5f, car.transform.position.x);

@@ -58,6 +58,7 @@ public class RoomTests : GameTest
 		Assert.Equal("Not enough cash!", Popup);
 		Tap(MnPopup.ins.okButton);
 		Engine.Run(12);
+		Assert.Null(Popup);
 		Assert.False(PhotonNetwork.inRoom);
 		Assert.Equal(100, Save.money);
 		Assert.Equal(2, Application.loadedLevel);
@@ -91,7 +92,10 @@ public class RoomTests : GameTest
 		Engine.Run(2);
 		Assert.Equal(1, bot.gas);
 		Assert.True(bot.GetComponentInParent<RacingBody>().velocity.z > 20);
-		Until(() => MnRace.ins.isEnded, 90);
+		Transform bike = bot.transform.parent;
+		Object.FindObjectOfType<TrafficCar>().transform.position = new Vector3(bike.position.x, 0, 503);
+		bike.position = new Vector3(bike.position.x, 0, 496);
+		Until(() => MnRace.ins.isEnded, 40);
 		Assert.Equal("YOU LOSE", MnScorePanel.ins.statusLabel.text);
 	}
 }
@@ -129,7 +133,9 @@ public class OnlineTests : GameTest
 		MnClient.ins.WinCall(2001);
 		Assert.Equal("YOU LOSE", MnScorePanel.ins.statusLabel.text);
 		Assert.Equal(4300, Save.money);
+		MnDebug.ins.debugMode = true;
 		Tap(MnScorePanel.ins.panel.GetComponentInChildren<UIEventTrigger>());
+		Assert.Equal(1, Time.timeScale);
 		Engine.Run(1);
 		Assert.False(PhotonNetwork.connected);
 		Assert.True(MnMainMenu.ins);
@@ -145,16 +151,39 @@ public class OnlineTests : GameTest
 		Assert.Same(MnRoom.ins.opponentAvatarS, avatar.floatingUI.sprite.sprite2D);
 		RacingBody far = avatar.GetComponentInParent<RacingBody>();
 		Assert.False(far.GetComponent<PhotonView>().isMine);
-		PhotonNetwork.FarSerialize(2001, 1f, new Vector3(0, 0, 40));
+		PhotonNetwork.FarSerialize(2001, 1f, new Vector3(6, 0, 40));
 		Assert.Equal(1, far.gas);
 		Engine.Run(1);
 		Assert.InRange(far.transform.position.z, 20, 25);
+		Assert.Equal(1.5f, far.transform.position.x, 0.1);
 
 		PhotonNetwork.FarLeave();
 		Assert.Equal("YOU WIN", MnScorePanel.ins.statusLabel.text);
 		Assert.Equal(5700, Save.money);
 		Engine.Frame();
 		Assert.False(far);
+	}
+
+	[Fact]
+	public void JoiningTheRoomAFarRiderOpenedWaitsForItsMapAndRidesSecond()
+	{
+		Start();
+		PhotonNetwork.FarCreateRoom(new ExitGames.Client.Photon.Hashtable { { "roomID", (byte)1 }, { "tier", (byte)0 } });
+		MnRoom.ins.SetupRoom(1, 1, 700, 0, null);
+		MnRoom.ins.TryEnterRoom();
+		Engine.Run(2);
+		Assert.False(PhotonNetwork.isMasterClient);
+		Assert.Equal(4300, Save.money);
+		Assert.Equal(new[] { "OpInfo" }, PhotonNetwork.sentToFar);
+		PhotonNetwork.FarRPC(1, "LoadLevel", (byte)Scenes.MapLevel);
+		Until(() => MnRace.ins);
+		Engine.Frame();
+		Assert.Equal(1, MnClient.ins.myIndex);
+		Assert.Equal(MnRoad.ins.lanes[1], PlayerDriver.ins.transform.position.x);
+		PhotonNetwork.FarRPC(1, "SpawnAvatar", 0, 2001);
+		PhotonNetwork.FarRPC(1, "AvatarBuilder", 0, StSerializer.SerializeObj(new BuilderData()));
+		PhotonNetwork.FarRPC(1, "ReadyCall");
+		Until(() => MnRace.ins.isStarted, 4);
 	}
 
 	[Fact]

@@ -92,6 +92,8 @@ public static class PhotonNetwork
 	static List<string> sent;
 	static bool offline;
 	static PhotonPlayer local, far;
+	static ExitGames.Client.Photon.Hashtable farRoom;
+	static bool farMaster;
 	static int lastViewID;
 
 	/// <summary>The RPCs this client sent to the far rider, by name.</summary>
@@ -99,7 +101,7 @@ public static class PhotonNetwork
 	public static PhotonPlayer player { get { return local ?? (local = new PhotonPlayer(1)); } }
 	public static bool inRoom { get { return room != null; } }
 	public static bool connectedAndReady { get { return connected; } }
-	public static bool isMasterClient { get { return inRoom; } }
+	public static bool isMasterClient { get { return inRoom && !farMaster; } }
 	public static PhotonPlayer[] playerList { get { return !inRoom ? new PhotonPlayer[0] : far == null ? new[] { player } : new[] { player, far }; } }
 
 	/// <summary>Turning it on connects at once, as PUN's offline mode does (OnConnectedToMaster).</summary>
@@ -127,15 +129,27 @@ public static class PhotonNetwork
 
 	public static void Disconnect()
 	{
-		room = null;
-		far = null;
+		LeaveRoom();
 		connected = offline = false;
 	}
 
-	/// <summary>This server holds no open room of another rider, so a random join fails.</summary>
+	/// <summary>Joins the far rider's open room when its properties hold every expected one (OnJoinedRoom); else it fails.</summary>
 	public static bool JoinRandomRoom(ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
 	{
-		Answer(() => Engine.BroadcastAll("OnPhotonRandomJoinFailed", null, false));
+		ExitGames.Client.Photon.Hashtable open = farRoom;
+		if (open == null || expectedCustomRoomProperties.Any(p => !open.TryGetValue(p.Key, out object value) || !Equals(value, p.Value)))
+		{
+			Answer(() => Engine.BroadcastAll("OnPhotonRandomJoinFailed", null, false));
+			return true;
+		}
+		farRoom = null;
+		Answer(() =>
+		{
+			room = new Room();
+			far = new PhotonPlayer(2);
+			farMaster = true;
+			Engine.BroadcastAll("OnJoinedRoom", null, false);
+		});
 		return true;
 	}
 
@@ -163,6 +177,7 @@ public static class PhotonNetwork
 	{
 		room = null;
 		far = null;
+		farMaster = false;
 		return true;
 	}
 
@@ -206,6 +221,9 @@ public static class PhotonNetwork
 	}
 
 	// --- the far rider, played by the host ---
+
+	/// <summary>The far rider opens a room with these custom properties, as its master client, for a random join to find.</summary>
+	public static void FarCreateRoom(ExitGames.Client.Photon.Hashtable customRoomProperties) { farRoom = customRoomProperties; }
 
 	/// <summary>A second rider joins this client's room (OnPhotonPlayerConnected).</summary>
 	public static void FarJoin()

@@ -567,6 +567,8 @@ namespace UnityEngine
 						continue;
 					(Collider, Collider) key = a.id < b.id ? (a, b) : (b, a);
 					now.Add(key);
+					if (!a.isTrigger && !b.isTrigger && (bodies[i] == null) != (bodies[j] == null))
+						KeepOut(bodies[i] == null ? a : b, bodies[i] == null ? b : a, bodies[i] ?? bodies[j]);
 					if (!touching.Contains(key))
 						Contact(key.Item1, key.Item2, true);
 				}
@@ -574,6 +576,33 @@ namespace UnityEngine
 				if (!now.Contains(key) && key.Item1 && key.Item2)
 					Contact(key.Item1, key.Item2, false);
 			touching = now;
+		}
+
+		/// <summary>A moving body stops at a solid box that has no body of its own: it is pushed back out along the shallowest side.</summary>
+		static void KeepOut(BoxCollider wall, BoxCollider box, Rigidbody body)
+		{
+			if (body.isKinematic)
+				return;
+			int axis = 0;
+			float depth = float.MaxValue, sign = 0;
+			for (int k = 0; k < 3; k++)
+			{
+				float up = wall.max[k] - box.min[k], down = box.max[k] - wall.min[k];
+				if (Mathf.Min(up, down) < depth)
+				{
+					depth = Mathf.Min(up, down);
+					axis = k;
+					sign = up < down ? 1 : -1;
+				}
+			}
+			Vector3 shift = Vector3.zero, velocity = body.velocity;
+			shift[axis] = sign * depth;
+			body.transform.position += shift;
+			box.min += shift;
+			box.max += shift;
+			if (velocity[axis] * sign < 0)
+				velocity[axis] = 0;
+			body.velocity = velocity;
 		}
 
 		static void Contact(Collider a, Collider b, bool enter)

@@ -32,7 +32,11 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
+		public float this[int i]
+		{
+			get { return i == 0 ? x : i == 1 ? y : z; }
+			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
+		}
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -137,7 +141,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random random;
-		static System.Random Source { get { return random ?? (random = new System.Random(1)); } }
+		/// <summary>Seeded afresh on each engine start (Engine.Reset drops it), as Unity seeds its Random on each run.</summary>
+		static System.Random Source { get { return random ?? (random = new System.Random()); } }
 		public static void InitState(int seed) { random = new System.Random(seed); }
 		/// <summary>The maximum is excluded (min when max is not above it).</summary>
 		public static int Range(int min, int max) { return max <= min ? min : Source.Next(min, max); }
