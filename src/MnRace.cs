@@ -12,7 +12,7 @@ public class MnRace : Singleton<MnRace>
 	public bool isEnded;
 	public int counter;
 	public float distance = 1000;
-	GameObject[] cars = new GameObject[2];
+	[HideInInspector] public GameObject[] cars = new GameObject[2];
 
 	void Awake()
 	{

@@ -31,10 +31,12 @@ public class MnRoad : Singleton<MnRoad>
 
 		float riderZ = PlayerDriver.ins.transform.position.z;
 		float rearZ = riderZ, frontZ = riderZ;
-		foreach(RacingBody body in FindObjectsOfType<RacingBody>())
+		foreach(GameObject bike in Singleton<MnRace>.ins.cars)
 		{
-			rearZ = Mathf.Min(rearZ, body.transform.position.z);
-			frontZ = Mathf.Max(frontZ, body.transform.position.z);
+			if(!bike)
+				continue;
+			rearZ = Mathf.Min(rearZ, bike.transform.position.z);
+			frontZ = Mathf.Max(frontZ, bike.transform.position.z);
 		}
 		for(int i=cars.Count-1; i>=0; i--)
 		{

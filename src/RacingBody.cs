@@ -20,6 +20,7 @@ public class RacingBody : MonoBehaviour
 	[HideInInspector] public EffectsAudio effectsAudio;
 	[HideInInspector] public EffectsBody effectsBody;
 	Rigidbody rigid;
+	PhotonView view;
 	bool nos;
 	bool braking;
 	int gear;
@@ -28,6 +29,7 @@ public class RacingBody : MonoBehaviour
 	void Awake()
 	{
 		rigid = GetComponent<Rigidbody>();
+		view = GetComponent<PhotonView>();
 	}
 
 	void FixedUpdate()
@@ -43,7 +45,6 @@ public class RacingBody : MonoBehaviour
 		Gear();
 		Brake();
 		// A far rider's bike keeps the sideways speed its stream sent.
-		PhotonView view = GetComponent<PhotonView>();
 		if(!view || view.isMine)
 			velocity.x = dir * steerSpeed;
 		rigid.velocity = velocity * 0.5f;

@@ -587,10 +587,10 @@ namespace UnityEngine
 			float depth = float.MaxValue, sign = 0;
 			for (int k = 0; k < 3; k++)
 			{
-				float up = wall.max[k] - box.min[k], down = box.max[k] - wall.min[k];
-				if (Mathf.Min(up, down) < depth)
+				float up = wall.max[k] - box.min[k], down = box.max[k] - wall.min[k], overlap = Mathf.Min(up, down);
+				if (overlap < depth)
 				{
-					depth = Mathf.Min(up, down);
+					depth = overlap;
 					axis = k;
 					sign = up < down ? 1 : -1;
 				}
