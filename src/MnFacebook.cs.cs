@@ -10,6 +10,7 @@ public class MnFacebook : Singleton<MnFacebook>
 	
 	public	void	Login()
 	{
+		SPFacebook.OnAuthCompleteAction  -= OnAuth;
 		SPFacebook.OnAuthCompleteAction  += OnAuth;
 		SA_Singleton<SPFacebook>.instance.Login();
 	}

@@ -129,10 +129,18 @@ public class MnMainMenu : Singleton<MnMainMenu>
   {
     Singleton<MnDebug>.ins.Log("SocialLogin");
     
+    UM_GameServiceManager.OnPlayerConnected     -= OnPlayerConnected;
+    UM_GameServiceManager.OnPlayerDisconnected  -= OnPlayerDisconnected;
     UM_GameServiceManager.OnPlayerConnected     += OnPlayerConnected;
     UM_GameServiceManager.OnPlayerDisconnected  += OnPlayerDisconnected;
     
     UM_GameServiceManager.instance.Connect();
+  }
+  
+  void OnDestroy()
+  {
+    UM_GameServiceManager.OnPlayerConnected     -= OnPlayerConnected;
+    UM_GameServiceManager.OnPlayerDisconnected  -= OnPlayerDisconnected;
   }
   
   void OnPlayerConnected()
@@ -211,7 +219,7 @@ public class MnMainMenu : Singleton<MnMainMenu>
 			System.DateTime dateT	= System.DateTime.FromBinary(Singleton<MnPlayer>.ins.playerSave.dailyT);
 			System.TimeSpan dQ		= dateT - UnbiasedTime.Instance.Now();
       Singleton<MnDebug>.ins.Log("DailyHours: " + dQ.Hours);
-			if(dQ.Hours <= 0)
+			if(dQ.TotalHours <= 0)
       {
         Singleton<MnDebug>.ins.Log("DailyReward");
         Singleton<MnPlayer>.ins.playerSave.fRace  = 20;

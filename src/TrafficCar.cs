@@ -73,6 +73,11 @@ public class TrafficCar : MonoBehaviour
 			// Something ahead: ease toward minSpeed rather than stopping at once.
 			velocity.z = Mathf.Lerp(velocity.z, minSpeed, Time.deltaTime);
 		}
+		else
+		{
+			// Clear again: ease back toward its cruise speed.
+			velocity.z = Mathf.Lerp(velocity.z, defSpeed, Time.deltaTime);
+		}
 		
 		// Velocity is halved: a speed of 45 gives 22.5 units per second.
 		localVelocity += transform.forward * velocity.z * 0.5f;

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -191,6 +192,10 @@ public class ServiceTests : GameTest
 		Assert.Equal(50, Menu.avatarIcon.sprite2D.texture.width);
 		MnFacebook.ins.Logout();
 		Assert.Equal(0, PlayerPrefs.GetInt("FacebookLogin"));
+
+		Application.LoadLevel(Scenes.MainMenuLevel);
+		Engine.Run(2);
+		Assert.Single(((Action)typeof(UM_GameServiceManager).GetField("OnPlayerConnected", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).GetInvocationList());
 	}
 
 	[Fact]

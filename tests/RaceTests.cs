@@ -101,6 +101,14 @@ public class RaceTests : GameTest
 		MnRoad.ins.behind = -1000;
 		Engine.Frame();
 		Assert.False(car);
+
+		car = Car(-1.5f, 300);
+		car.colF.colCount = 1;
+		Engine.Run(3);
+		Assert.InRange(car.velocity.z, car.minSpeed, car.minSpeed + 1.5f);
+		car.colF.colCount = 0;
+		Engine.Run(3);
+		Assert.InRange(car.velocity.z, car.defSpeed - 1.5f, car.defSpeed);
 	}
 }
 
