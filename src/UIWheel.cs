@@ -1,5 +1,5 @@
 using UnityEngine;
-using CallEventTrigger = UnityEngine.EventSystems.SingleTrigger;
+using UnityEngine.EventSystems;
 
 public class UIWheel : MonoBehaviour {
 	public Transform pivot;
@@ -21,7 +21,7 @@ public class UIWheel : MonoBehaviour {
 	Vector2 pivotPos;
 	float prevAngle;
 	
-	public CallEventTrigger trigger;
+	public SingleTrigger trigger;
 	
 	void OnPress(bool pressed) {
 		isPressed = pressed;
