@@ -27,13 +27,13 @@ public class MnRace : Singleton<MnRace>
 
 		switch(Singleton<MnRoom>.ins.raceMode)
 		{
-		case 0:
+		case RaceMode.SoloCompetion:
 			SingletonP<MnClient>.ins.AllReady();
 			break;
 		case 1:
 			Singleton<MnRoom>.ins.BotRaceReady();
 			break;
-		case 2:
+		case RaceModes.ONLINE:
 			SingletonP<MnClient>.ins.ClientReady();
 			break;
 		}

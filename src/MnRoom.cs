@@ -43,7 +43,7 @@ public class MnRoom : Singleton<MnRoom> {
 			connect = true;
 		}
 		if (connect) {
-			raceMode = 2;
+			raceMode = RaceModes.ONLINE;
 			List<EventDelegate> onConnected = new List<EventDelegate>();
 			EventDelegate.Set(onConnected, delegate {OnConnectSuccess();});
 			MnPhoton.ins.onConnectedToMasterOnline = onConnected;
@@ -62,7 +62,7 @@ public class MnRoom : Singleton<MnRoom> {
 	}
 
 	void OnConnectSuccess() {
-		if (raceMode == 2) {
+		if (raceMode == RaceModes.ONLINE) {
 			JoinOrCreate(false);
 		}
 	}
@@ -141,7 +141,7 @@ public class MnRoom : Singleton<MnRoom> {
 	}
 
 	public void SingleMode() {
-		raceMode = 0;
+		raceMode = RaceMode.SoloCompetion;
 		MnPhoton.ins.OfflineMode();
 		MnClient.ins.AllConnected();
 	}
