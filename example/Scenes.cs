@@ -170,7 +170,7 @@ public static class Scenes
 		turntable.min = new Vector2(-10, -180);
 		turntable.max = new Vector2(10, 180);
 		turntable.autoSpeed = new Vector3(0, 5, 0);
-		BuilderAll bike = ((GameObject)Object.Instantiate(prefabs.baseMotor)).GetComponent<BuilderAll>();
+		BuilderAll bike = Object.Instantiate(prefabs.baseMotor).GetComponent<BuilderAll>();
 		bike.transform.SetParent(turntable.transform);
 
 		PowersPanel panel = Add<PowersPanel>("Powers");

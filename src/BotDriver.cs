@@ -25,7 +25,7 @@ public class BotDriver : MonoBehaviour
 		}
 
 		// Each bot gets its own guide copy, tied to this car.
-		GameObject trafGui = (GameObject)Instantiate(guide.gameObject);
+		GameObject trafGui = Instantiate(guide.gameObject);
 		guide = trafGui.GetComponent<TrafficGuide>();
 		guide.botCar = transform;
 	}

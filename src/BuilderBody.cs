@@ -12,7 +12,7 @@ public class BuilderBody : MonoBehaviour
 	{
 		asset.gameObject.SetActive( false );
 		Destroy(curBody);
-		curBody = (GameObject)Instantiate(asset.gameObject);
+		curBody = Instantiate(asset.gameObject);
 		curBody.transform.parent = transform;
 		curBody.transform.Reset();
 		curBody.SetActive( true );

@@ -35,7 +35,7 @@ public class BuilderExhaust : MonoBehaviour
 		for(int i=0; i<points.Length; i++)
 		{
 			Destroy(objs[i]);
-			objs[i] =(GameObject)Instantiate(assetItem);
+			objs[i] = Instantiate(assetItem);
 			objs[i].transform.SetParent(points[i].transform);
 			objs[i].transform.Reset();
 			objs[i].SetActive(true);

@@ -10,7 +10,7 @@ public class EffectsAudio : MonoBehaviour
 	
 	void Awake()
 	{
-		GameObject obj = (GameObject)Instantiate(Singleton<MnAssets>.ins.audioSources);
+		GameObject obj = Instantiate(Singleton<MnAssets>.ins.audioSources);
 		obj.transform.SetParent(transform);
 		obj.transform.Reset();
 		audioSources = obj.GetComponent<AudioSources>();

@@ -9,7 +9,7 @@ public class FloatingWorld : MonoBehaviour
 
 	void Awake()
 	{
-		GameObject obj = (GameObject)Instantiate(Singleton<MnAssets>.ins.floatingUI);
+		GameObject obj = Instantiate(Singleton<MnAssets>.ins.floatingUI);
 		obj.transform.SetParent(transform);
 		obj.transform.Reset();
 		floatingUI = obj.GetComponent<FloatingUI>();

@@ -108,7 +108,7 @@ public class MnMainCam : Singleton<MnMainCam> {
             sunF.transform.localPosition = Vector3.zero;
 		}
 		if (assetWheather.wheatherEffect != null){
-			GameObject weatherE = (GameObject)Instantiate(assetWheather.wheatherEffect);
+			GameObject weatherE = Instantiate(assetWheather.wheatherEffect);
 			weatherE.transform.parent = MnMainCam.ins.targetChildPivot;
 			weatherE.transform.Reset();
 		}

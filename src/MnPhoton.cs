@@ -23,8 +23,8 @@ public class MnPhoton : Singleton<MnPhoton> {
 		PhotonNetwork.autoJoinLobby = false;
 		PhotonNetwork.sendRate = 20;
 		PhotonNetwork.sendRateOnSerialize = 10;
-		updateInterval = 1f/(float)PhotonNetwork.sendRate;
-		updateIntervalOnSerialize = 1f/(float)PhotonNetwork.sendRateOnSerialize;
+		updateInterval = 1f/PhotonNetwork.sendRate;
+		updateIntervalOnSerialize = 1f/PhotonNetwork.sendRateOnSerialize;
 	}
 
 	void OnApplicationFocus(bool value) {

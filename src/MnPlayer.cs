@@ -51,7 +51,7 @@ public class MnPlayer : Singleton<MnPlayer> {
 	public void AddScore(int value) {
 		playerSave.tScore += value;
 		playerSave.Save();
-		SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("leaderboardWorldScore", (long)playerSave.tScore);
+		SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("leaderboardWorldScore", playerSave.tScore);
 	}
 
 	public void SetInitialLanguage() {

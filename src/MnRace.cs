@@ -79,7 +79,7 @@ public class MnRace : Singleton<MnRace>
 
 		if(index == SingletonP<MnClient>.ins.myIndex)
 		{
-			GameObject missColliders = (GameObject)Instantiate(Singleton<MnAssets>.ins.missColliders);
+			GameObject missColliders = Instantiate(Singleton<MnAssets>.ins.missColliders);
 			missColliders.transform.SetParent(car.transform);
 			missColliders.transform.Reset();
 			foreach(MissCollider missCollider in missColliders.GetComponentsInChildren<MissCollider>())

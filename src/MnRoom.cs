@@ -129,7 +129,7 @@ public class MnRoom : Singleton<MnRoom> {
 		GameObject cOp = MnRace.ins.SpawnCar(1);
 		PhotonView photonView = cOp.GetComponent<PhotonView>();
 		Destroy(photonView);
-		GameObject emptyDriver = (GameObject)Instantiate(Singleton<MnAssets>.ins.botDriver);
+		GameObject emptyDriver = Instantiate(Singleton<MnAssets>.ins.botDriver);
 		emptyDriver.transform.SetParent(cOp.transform);
 		emptyDriver.transform.Reset();
 
